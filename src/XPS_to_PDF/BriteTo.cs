@@ -212,6 +212,55 @@ namespace XPS_to_PDF
         public string               m_DestinationPath;
 	};
 
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct XPSFileInfo
+    {
+        /// <summary>
+        /// XPS or OXPS file name as a full path
+        /// </summary>
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string               m_SorucePath;
+
+        /// <summary>
+        /// Number of pages in the document, filled by the library
+        /// </summary>
+        public int                  m_PageCount;
+
+        /// <summary>
+        /// Width of the first page in the document's units (1/96 inch), filled by the library
+        /// </summary>
+        public double               m_PageWidth;
+
+        /// <summary>
+        /// Height of the first page in the document's units (1/96 inch), filled by the library
+        /// </summary>
+        public double               m_PageHeight;
+    };
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct XCallbackInfo
+    {
+        /// <summary>
+        /// Set to 1 by the progress function to make the library stop the conversion
+        /// </summary>
+        public int                  m_Abort;
+
+        /// <summary>
+        /// 0-based page about to be converted, set by the library before it calls m_ProgressFunc
+        /// </summary>
+        public int                  m_Progress;
+
+        /// <summary>
+        /// Number of pages to convert, set by the library before it calls m_ProgressFunc
+        /// </summary>
+        public int                  m_ProgressMax;
+
+        /// <summary>
+        /// Function the library calls before each page
+        /// </summary>
+        public ShowProgress         m_ProgressFunc;
+    };
+
     [UnmanagedFunctionPointer(CallingConvention.StdCall)]
     public delegate void ShowProgress();
 }
