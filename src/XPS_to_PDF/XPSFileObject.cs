@@ -7,8 +7,8 @@ namespace XPS_to_PDF
 {
     public class XPSFileObject
     {
-        private string filePath;
-        private int pageCount;
+        private readonly string filePath;
+        private readonly int pageCount;
         private int index;
         private string parentSubPath;
 
@@ -21,12 +21,10 @@ namespace XPS_to_PDF
         public string FilePath
         {
             get { return filePath; }
-            set { filePath = value; }
         }
         public int PageCount
         {
             get { return pageCount; }
-            set { pageCount = value; }
         }
         public int Index
         {
