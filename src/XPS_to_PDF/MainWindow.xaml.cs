@@ -66,6 +66,7 @@ namespace XPS_to_PDF
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 string[] fileNames = e.Data.GetData(DataFormats.FileDrop, true) as string[];
+                e.Effects = DragDropEffects.Copy;
                 AddFileAndDirectoryToList(fileNames);
             }
         }
@@ -91,8 +92,9 @@ namespace XPS_to_PDF
                 }
 
             }
-            catch (Exception)
+            catch (Exception exp)
             {
+                MessageBox.Show(exp.Message);
             }
         }
 
@@ -198,8 +200,8 @@ namespace XPS_to_PDF
                                 XPSFileObject fileObject = new XPSFileObject(file, pageCount);
                                 string parentSubPath = null;
                                 string fileName = Path.GetFileName(file);
-                                int parentPathLength = file.Length - fileName.Length - path.Length - 1;
-                                parentSubPath = file.Substring(path.Length, parentPathLength);
+                                int parentPathLength = file.Length - fileName.Length - path.TrimEnd(Path.DirectorySeparatorChar).Length - 1;
+                                parentSubPath = file.Substring(path.TrimEnd(Path.DirectorySeparatorChar).Length, parentPathLength);
 
                                 if (parentSubPath != null)
                                 {
@@ -1048,7 +1050,7 @@ namespace XPS_to_PDF
                 string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
                 if (fileNames.Length > 0)
                 {
-                    if (!fileNames[0].ToUpper().StartsWith("") && (e.AllowedEffects & DragDropEffects.Copy) == DragDropEffects.Copy)
+                    if ((e.AllowedEffects & DragDropEffects.Copy) == DragDropEffects.Copy)
                     {
                         e.Effects = DragDropEffects.Copy;
                         return  ;
@@ -1090,7 +1092,10 @@ namespace XPS_to_PDF
                     return;
 
                 // Initialize the drag & drop operation
-                DataObject dragData = new DataObject(DataFormats.FileDrop, new string[] { "add", null });
+                string[] selectedFiles = new string[fileListTable.SelectedItems.Count];
+                for (int i = 0; i < selectedFiles.Length; i++)
+                    selectedFiles[i] = ((XPSFileObject)fileListTable.SelectedItems[i]).FilePath;
+                DataObject dragData = new DataObject(DataFormats.FileDrop, selectedFiles);
                 DragDrop.DoDragDrop(this.fileListTable, dragData, DragDropEffects.Copy);
 
             }

@@ -2,7 +2,7 @@
  * Keeps the list of file objects behind a list view and renumbers every item's Index from 1 after
  * each insert, removal, replacement, clear or reported change. All the CollectionBase completion
  * hooks lead into OnListChanged, which renumbers the items and then raises the handler if one is
- * set. ReloadFileListView then rebuilds the view rows from those indexes.
+ * set. ReloadFileListView then rebuilds the view rows from the objects in that order.
  */
 using System;
 using System.Collections.Generic;
@@ -34,14 +34,14 @@ namespace XPS_to_PDF
             
             IList _listIterate = (IList)this;
 
-            // The view is emptied first, then one row per object is added in list order, each
-            // showing the object's Index as text.
+            // The view is emptied first, then one row per object is added in list order; the
+            // view's columns show the object's Index, path and page count.
             m_FileListTable.Items.Clear();
             foreach (XPSFileObject fileObj in _listIterate)
             {
-                m_FileListTable.Items.Add(fileObj.Index.ToString());
+                m_FileListTable.Items.Add(fileObj);
                 int itemIndex = m_FileListTable.Items.Count;
-                GridViewColumn cell = (GridViewColumn)m_FileListTable.Items[itemIndex - 1];
+                XPSFileObject cell = (XPSFileObject)m_FileListTable.Items[itemIndex - 1];
                 
             }
         }
@@ -65,7 +65,7 @@ namespace XPS_to_PDF
 
         public XPSFileObject AddNew()
         {
-            return (XPSFileObject)((System.ComponentModel.IBindingList)this).AddNew();
+            return this[Add(new XPSFileObject(null, 0))];
         }
 
         public void Remove(XPSFileObject value)

@@ -459,9 +459,8 @@ namespace XPS_to_PDF
                 result = -1001;
             }
 
-            // This check is outside the try, so after an exception the -1001 is replaced by -567,
-            // because the page count is still 0.
-            if (fileInfo.m_PageCount == 0)
+            // This check is outside the try, so it leaves an exception's -1001 in place.
+            if (result != -1001 && fileInfo.m_PageCount == 0)
             {
                 result = -567;
             }
