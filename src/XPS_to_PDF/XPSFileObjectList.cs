@@ -31,18 +31,12 @@ namespace XPS_to_PDF
 
         public void ReloadFileListView()
         {
-            
-            IList _listIterate = (IList)this;
-
             // The view is emptied first, then one row per object is added in list order; the
             // view's columns show the object's Index, path and page count.
             m_FileListTable.Items.Clear();
-            foreach (XPSFileObject fileObj in _listIterate)
+            foreach (XPSFileObject fileObj in this)
             {
                 m_FileListTable.Items.Add(fileObj);
-                int itemIndex = m_FileListTable.Items.Count;
-                XPSFileObject cell = (XPSFileObject)m_FileListTable.Items[itemIndex - 1];
-                
             }
         }
 
@@ -109,14 +103,11 @@ namespace XPS_to_PDF
 
         protected override void OnInsertComplete(int index, object value)
         {
-            XPSFileObject cust = (XPSFileObject)value;
             OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
         }
 
         protected override void OnRemoveComplete(int index, object value)
         {
-            XPSFileObject cust = (XPSFileObject)value;
-            
             OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
         }
 
@@ -124,17 +115,15 @@ namespace XPS_to_PDF
         {
             if (oldValue != newValue)
             {
-                XPSFileObject oldcust = (XPSFileObject)oldValue;
-                XPSFileObject newcust = (XPSFileObject)newValue;
                 OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
             }
         }
 
-        internal void FileObjectChanged(XPSFileObject cust)
+        internal void FileObjectChanged(XPSFileObject fileObject)
         {
             // IndexOf matches by the object's equality, so an object not in the list is reported
             // with index -1.
-            int index = List.IndexOf(cust);
+            int index = List.IndexOf(fileObject);
             OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
         }
     }
