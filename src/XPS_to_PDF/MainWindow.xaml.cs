@@ -129,7 +129,7 @@ namespace XPS_to_PDF
                              foreach (string file in filesInPath)
                              {
                                  int pageCount = 0;
-                                 progress = (double)((double)cpt / (double)nbFiles) * 100;
+                                 progress = (double)cpt / nbFiles * 100;
 
                                  //report progress as a percentage of operation done and an information message text
 
@@ -188,7 +188,7 @@ namespace XPS_to_PDF
                         foreach (string file in filesInPath)
                         {
                             int pageCount = 0;
-                            double progress = (double)((double)cpt / (double)nbFiles) * 100;
+                            double progress = (double)cpt / nbFiles * 100;
                             
                             //report progress as a percentage of operation done and an information message text
                             //using ProgressData
@@ -207,7 +207,7 @@ namespace XPS_to_PDF
                                 {
                                     if (parentSubPath.Length > 0 && !Path.IsPathRooted(parentSubPath))
                                     {
-                                        string directorySeparatorChar = new string((char)Path.DirectorySeparatorChar, 1);
+                                        string directorySeparatorChar = new string(Path.DirectorySeparatorChar, 1);
                                         parentSubPath = directorySeparatorChar + parentSubPath;
                                     }
                                     fileObject.ParentSubPath = parentSubPath;
@@ -973,7 +973,7 @@ namespace XPS_to_PDF
             try
             {
                 Process p = new Process();
-                p.StartInfo.FileName = destinationPathLabel.Text.ToString();
+                p.StartInfo.FileName = destinationPathLabel.Text;
                 p.Start();
             }
             catch (SystemException )
