@@ -565,7 +565,7 @@ namespace XPS_to_PDF
             bool initResult = false;
             if ((bool)this.overwriteFile.IsChecked)
             {
-                wrapper.conversionSettings.m_Options |= 0X1;
+                wrapper.conversionSettings.m_Options |= (int)ConversionOptionsType.kOverwriteExistingFile;
                 wrapper.OverwriteExistingFile = true;
             }
             else
