@@ -153,9 +153,9 @@ namespace XPS_to_PDF
         /// </summary>
         /// <remarks>
         /// Since C++ can't marshal to pointer to function, marshal it to C++ function's pointer 
-        /// called <c> nint </c>
+        /// called <c> IntPtr </c>
         /// </remarks>
-        public nint                 m_ProgressCallback;
+        public IntPtr               m_ProgressCallback;
 
         /// <summary>
         /// Specifies the type of conversion XPS -> PDF or XPS -> other image format
